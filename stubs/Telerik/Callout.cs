@@ -36,6 +36,19 @@ namespace Telerik.Windows.Controls
             popup.IsOpen = true;
         }
     }
+
+    /// <summary>A plain content control that carries a BadgeType; the view decides how each type looks.</summary>
+    public class RadBadge : ContentControl
+    {
+        public static readonly DependencyProperty BadgeTypeProperty =
+            DependencyProperty.Register("BadgeType", typeof(Badge.BadgeType), typeof(RadBadge), new PropertyMetadata(Badge.BadgeType.Pending));
+
+        public Badge.BadgeType BadgeType
+        {
+            get { return (Badge.BadgeType)GetValue(BadgeTypeProperty); }
+            set { SetValue(BadgeTypeProperty, value); }
+        }
+    }
 }
 
 namespace Telerik.Windows.Controls.Badge

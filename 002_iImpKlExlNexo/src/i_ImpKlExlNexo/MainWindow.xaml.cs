@@ -1,6 +1,7 @@
 using DlaNexo_WPF.Views;
 using i_ImpKlExlNexo.ViewModel;
 using System;
+using System.Data.SqlClient;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -108,6 +109,7 @@ namespace i_ImpKlExlNexo
                             mw_VM.lblStatus = "Połączono do bazy: " + parametry[1].Split('=')[1] + " | Zalogowano użytkownika: " + uzytkownik[1];
 
                             mw_VM.sConStr = Pomocne.Szyfrowanie.Deszyfrujv2(w.Get_Conn);
+                            UtworzProcedury(mw_VM.sConStr);
                         }
                     }
                 });
@@ -115,6 +117,32 @@ namespace i_ImpKlExlNexo
             catch (Exception ex)
             {
                 RadWindow.Alert(new DialogParameters() { Content = "Błąd podczas uruchamiana aplikacji. " + ex.Message, Header = "Błąd" });
+            }
+        }
+
+        /// <summary>
+        /// Creates the profile table and the four procedures that the profile view models call,
+        /// where they do not exist yet.
+        /// </summary>
+        private static void UtworzProcedury(string polaczenie)
+        {
+            try
+            {
+                using (SqlConnection con = new SqlConnection(polaczenie))
+                {
+                    con.Open();
+                    foreach (string skrypt in new[] { Properties.Resources._Zapisz_Parametr_, Properties.Resources._Pobierz_Parametr_, Properties.Resources._Usun_Parametr_, Properties.Resources._Pobierz_Liste_Parametrow_ })
+                    {
+                        using (SqlCommand cmd = new SqlCommand(skrypt, con))
+                        {
+                            cmd.ExecuteNonQuery();
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                RadWindow.Alert(new DialogParameters() { Content = "Nie udało się przygotować zapisu profili. " + ex.Message, Header = "Błąd" });
             }
         }
 

@@ -2,9 +2,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 
-using Telerik.Windows.Controls.PropertyGrid;
-using Telerik.Windows.Controls.PropertyGrid.Update;
-using Telerik.Windows.Controls.PropertyGrid.Utilities;
 using i_ImpKlExlNexo.ViewModel;
 
 namespace i_ImpKlExlNexo.Models

@@ -13,7 +13,7 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
-using i_ImpKlExlNexo.Commands;
+using DlaNexo_WPF.ViewModels.Commands;
 using i_ImpKlExlNexo.Models;
 using i_ImpKlExlNexo.Properties;
 using i_ImpKlExlNexo.Views;

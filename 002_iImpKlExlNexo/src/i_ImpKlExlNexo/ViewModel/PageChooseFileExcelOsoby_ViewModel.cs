@@ -1,5 +1,5 @@
 using Newtonsoft.Json;
-using i_ImpKlExlNexo.Commands;
+using DlaNexo_WPF.ViewModels.Commands;
 using i_ImpKlExlNexo.Models;
 using System;
 using System.Collections.Generic;
@@ -286,7 +286,7 @@ namespace i_ImpKlExlNexo.ViewModel
                                         }
                                     }
                                 }
-                                else if (!string.IsNullOrEmpty(pc.Parametry.SciezkaDoPliku))
+                                else if (pc.Parametry != null && !string.IsNullOrEmpty(pc.Parametry.SciezkaDoPliku))
                                 {
                                     MessageBox.Show("Brak pliku w lokalizacji:\n" + pc.Parametry.SciezkaDoPliku, "Brak pliku Excel");
                                 }

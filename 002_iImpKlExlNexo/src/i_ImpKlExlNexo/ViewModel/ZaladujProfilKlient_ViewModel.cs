@@ -8,7 +8,7 @@ using System.Windows;
 using System.Windows.Input;
 using Ask = System.Windows.MessageBox;
 using Pomocne;
-using i_ImpKlExlNexo.Commands;
+using DlaNexo_WPF.ViewModels.Commands;
 using i_ImpKlExlNexo.Properties;
 
 namespace i_ImpKlExlNexo.ViewModel

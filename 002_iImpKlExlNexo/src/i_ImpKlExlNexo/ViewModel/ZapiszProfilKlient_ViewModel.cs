@@ -1,4 +1,4 @@
-using i_ImpKlExlNexo.Commands;
+using DlaNexo_WPF.ViewModels.Commands;
 using Newtonsoft.Json;
 using Pomocne;
 using System;

@@ -2,12 +2,9 @@ using System.Windows;
 using System.Windows.Controls;
 using InsERT.Moria.Klienci;
 using i_ImpKlExlNexo.Models;
-using InsERT.Moria.Wysylka;
-using i_ImpKlExlNexo.Enums;
 using Telerik.Windows.Controls;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using DlaNexo_WPF.Klasy;
 using i_ImpKlExlNexo.ViewModel;
 
 namespace i_ImpKlExlNexo.Views

@@ -1,15 +1,10 @@
-using DlaNexo_WPF.Klasy;
-using i_ImpKlExlNexo.Enums;
 using InsERT.Moria.Klienci;
-using InsERT.Moria.Wysylka;
 using Newtonsoft.Json;
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using Newtonsoft.Json.Linq;
-using InsERT.Moria.Faktury;
 using i_ImpKlExlNexo.ViewModel;
-using InsERT.Moria.Osoby;
 using i_ImpKlExlNexo.Models;
 
 namespace i_ImpKlExlNexo.Views

@@ -1,4 +1,3 @@
-using DlaNexo_WPF.Klasy;
 using i_ImpKlExlNexo.Models;
 using NewtonsoftJson = Newtonsoft.Json.JsonConvert;
 using System.Windows;

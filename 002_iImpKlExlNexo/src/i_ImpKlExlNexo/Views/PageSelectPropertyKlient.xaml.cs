@@ -1,8 +1,6 @@
-using DlaNexo_WPF.Klasy;
 using i_ImpKlExlNexo.Models;
 using i_ImpKlExlNexo.ViewModel;
 using InsERT.Moria.Klienci;
-using InsERT.Moria.Wysylka;
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
@@ -41,6 +39,13 @@ namespace i_ImpKlExlNexo.Views
         public void FinishClick()
         {
             psp.FinishClick();
+        }
+
+        private void radPolaWlasne_Click(object sender, RoutedEventArgs e)
+        {
+            UstawZaawansowanePolaWlasneKlient okno = new UstawZaawansowanePolaWlasneKlient();
+            okno.Owner = Window.GetWindow(this);
+            okno.ShowDialog();
         }
     }
 }

@@ -1,8 +1,5 @@
-using DlaNexo_WPF.Klasy;
 using i_ImpKlExlNexo.Models;
 using InsERT.Moria.Klienci;
-using InsERT.Moria.Osoby;
-using InsERT.Moria.Wysylka;
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
@@ -42,6 +39,13 @@ namespace i_ImpKlExlNexo.Views
         public void FinishClick()
         {
             psp.FinishClick();
+        }
+
+        private void radPolaWlasne_Click(object sender, RoutedEventArgs e)
+        {
+            UstawZaawansowanePolaWlasneOsoba okno = new UstawZaawansowanePolaWlasneOsoba();
+            okno.Owner = Window.GetWindow(this);
+            okno.ShowDialog();
         }
     }
 }
