@@ -113,13 +113,15 @@ namespace i_ImpKlExlNexo.Models
             }
 
             // Advanced custom fields come as <key>_Wartosc, the key being the field's Nazwa with '_' for spaces.
+            IZaawansowanePoleWlasne[] polaZPW = null;
             foreach (DataColumn kolumna in row.Table.Columns)
             {
                 string nazwa = kolumna.ColumnName;
                 if (!nazwa.EndsWith(SufiksPW) || nazwa.Length == SufiksPW.Length)
                     continue;
                 string klucz = nazwa.Substring(0, nazwa.Length - SufiksPW.Length);
-                IZaawansowanePoleWlasne pole = zpw.PobierzZaawansowanePolaWlasne<Podmiot>().FirstOrDefault(x => x.Nazwa.Replace(" ", "_") == klucz);
+                polaZPW = polaZPW ?? zpw.PobierzZaawansowanePolaWlasne<Podmiot>().ToArray();
+                IZaawansowanePoleWlasne pole = polaZPW.FirstOrDefault(x => x.Nazwa.Replace(" ", "_") == klucz);
                 if (pole == null)
                     throw new InvalidOperationException("Brak zaawansowanego pola własnego \"" + klucz + "\" w nexo");
                 zpw.UstawWartosc(p, pole.Nazwa, Wartosc(row, nazwa));
