@@ -30,7 +30,6 @@ namespace InsERT.Moria.Sfera
     public class Uchwyt
     {
         private static readonly Dictionary<string, BazaDanych> bazy = new Dictionary<string, BazaDanych>();
-        private static readonly Dictionary<string, int> operatorzy = new Dictionary<string, int>();
 
         private readonly BazaDanych baza;
 
@@ -70,23 +69,17 @@ namespace InsERT.Moria.Sfera
         }
 
         /// <summary>
-        /// Sign-in stand-in: any non-empty name is accepted with any password; the same name always
-        /// gets the same id within the process.
+        /// Sign-in stand-in: any non-empty name is accepted with any password. The id is computed
+        /// from the name (FNV-1a, 1..int.MaxValue), so a name gets the same id in every run.
         /// </summary>
         public bool ZalogujOperatora(string nazwa, string haslo)
         {
             if (!Otwarty || string.IsNullOrWhiteSpace(nazwa))
                 return false;
-            lock (operatorzy)
-            {
-                int id;
-                if (!operatorzy.TryGetValue(nazwa, out id))
-                {
-                    id = operatorzy.Count + 1;
-                    operatorzy.Add(nazwa, id);
-                }
-                Operator = new Operator(id, nazwa);
-            }
+            uint skrot = 2166136261;
+            foreach (char znak in nazwa)
+                skrot = unchecked((skrot ^ znak) * 16777619);
+            Operator = new Operator((int)(skrot % int.MaxValue) + 1, nazwa);
             return true;
         }
 

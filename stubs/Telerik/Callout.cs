@@ -10,8 +10,18 @@ namespace Telerik.Windows.Controls
     public enum CalloutArrowType { Triangle }
     public enum CalloutAnimation { FadeAndScale }
 
+    /// <summary>A content control whose template paints its Background (and Padding) around the content.</summary>
     public class RadCallout : ContentControl
     {
+        public RadCallout()
+        {
+            FrameworkElementFactory tlo = new FrameworkElementFactory(typeof(Border));
+            tlo.SetValue(Border.BackgroundProperty, new TemplateBindingExtension(BackgroundProperty));
+            tlo.SetValue(Border.PaddingProperty, new TemplateBindingExtension(PaddingProperty));
+            tlo.AppendChild(new FrameworkElementFactory(typeof(ContentPresenter)));
+            Template = new ControlTemplate(typeof(RadCallout)) { VisualTree = tlo };
+        }
+
         public CalloutType CalloutType { get; set; }
         public CalloutArrowType ArrowType { get; set; }
     }
