@@ -133,14 +133,14 @@ namespace DlaNexo_WPF.ViewModels
             if (Autentykacja)
             {
                 sRet = string.Format("Integrated Security=SSPI;Persist Security Info=False;Initial Catalog={0};Data Source={1}",
-                                     (BazaDanych.Length > 0 ? BazaDanych : ""),
+                                     (!string.IsNullOrEmpty(BazaDanych) ? BazaDanych : ""),
                                       SerwerSql);
             }
             else
             {
                 sRet = string.Format("Persist Security Info=True;User ID={0};Password={1};Initial Catalog={2};Data Source={3}",
                                         UserSqlNazwa, UserSqlHaslo,
-                                        BazaDanych.Length > 0 ? BazaDanych : "",
+                                        !string.IsNullOrEmpty(BazaDanych) ? BazaDanych : "",
                                         SerwerSql);
             }
 
@@ -213,14 +213,13 @@ namespace DlaNexo_WPF.ViewModels
         }
         /// <summary>
         /// Parses a decoded connection string into the bound properties. For example, "Integrated
-        /// Security=SSPI;Initial Catalog=X;Data Source=Y" gives Windows login, BazyDanych = [X] and
-        /// Serwery = [Y]. Each part is split at its first '='.
+        /// Security=SSPI;Initial Catalog=X;Data Source=Y" gives Windows login, BazyDanych = [X],
+        /// Serwery = [Y] and SerwerSql = Y. Each part is split at its first '='.
         /// </summary>
         public void UstawKontrolkiSQL(string sConnString)
         {
             try
             {
-                SerwerSql = sConnString;
                 bLadowanie = true;
                 string[] str = sConnString.Split(';');
 
@@ -243,6 +242,7 @@ namespace DlaNexo_WPF.ViewModels
                             UserSqlNazwa = "";UserSqlHaslo = "";
                         }
                         NazwaUseraSqlCzyAktywna = !Autentykacja;
+                        HasloUseraSqlCzyAktywne = !Autentykacja;
                     }else if (item.IndexOf("User ID", 0) > -1)
                     {
                         UserSqlNazwa = item.Substring(item.IndexOf("=", 0) + 1);
@@ -254,7 +254,8 @@ namespace DlaNexo_WPF.ViewModels
                         BazaDanych = item.Substring(item.IndexOf("=", 0) + 1);
                     }else if (item.IndexOf("Data Source", 0) > -1)
                     {
-                        Serwery.Add(item.Substring(item.IndexOf("=", 0) + 1));
+                        SerwerSql = item.Substring(item.IndexOf("=", 0) + 1);
+                        Serwery.Add(SerwerSql);
                     }
 
                 }
@@ -489,8 +490,9 @@ namespace DlaNexo_WPF.ViewModels
                 {
                     DataRow dr = dTable.Rows[i];
                     // Entries take the form server\instance, for example HOST and SQLEXPRESS give
-                    // "HOST\SQLEXPRESS".
-                    Serwery.Add(dTable.Rows[i]["ServerName"]?.ToString() + "\\" + dTable.Rows[i]["InstanceName"]?.ToString());
+                    // "HOST\SQLEXPRESS". A default instance has no instance name and is just "HOST".
+                    string instancja = dTable.Rows[i]["InstanceName"]?.ToString();
+                    Serwery.Add(dTable.Rows[i]["ServerName"]?.ToString() + (string.IsNullOrEmpty(instancja) ? "" : "\\" + instancja));
                 }
                 WybranyIndeksSerwera = 0;
 
