@@ -62,13 +62,13 @@ namespace Pomocne
                     DataRow drRow = dtTabelaMapingu.NewRow();
                     drRow["Source"] = sKolumna;
 
-                    // Only the header is lowercased. KolumnyWzorcowe must therefore hold lowercase
-                    // names: header " Nazwisko " becomes "nazwisko" and matches "nazwisko", but
-                    // never "Nazwisko". The list must be set before this call.
-                    string sSzukana = sKolumna.ToLower() ;
-                    if (aKolumnyWzorcowe.Contains(sSzukana))
+                    // bWielkoscLiter true compares the letter case too; false ignores it, so header
+                    // " Nazwisko " matches "nazwisko" and "Nazwisko". The list must be set before
+                    // this call.
+                    string sSzukana = aKolumnyWzorcowe.FirstOrDefault(w => string.Equals(w, sKolumna, bWielkoscLiter ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase));
+                    if (sSzukana != null)
                     {
-                        drRow["Destination"] = aKolumnyWzorcowe.FirstOrDefault(w => w == sSzukana);
+                        drRow["Destination"] = sSzukana;
                     }
                     else 
                     {
@@ -106,8 +106,9 @@ namespace Pomocne
                     var tabela = con.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
 
                     DataTable dt = new DataTable();
-                    // Only the sheet the OLE DB schema table lists first is read, which need not
-                    // be the first tab. A workbook with no sheets fails at sheets[0].
+                    // Only the sheet GetSheetNames lists first is read: the first worksheet by the
+                    // provider's order, which is by name and need not be the first tab. A workbook
+                    // with no sheets fails at sheets[0].
                     string[] sheets = GetSheetNames(conStr);
                     cmd.CommandText = "SELECT " + sKolumny + "  FROM [" + sheets[0] + "]";
                     dt.TableName = sheets[0];
@@ -145,6 +146,9 @@ namespace Pomocne
                             excelSheets[i] = row["TABLE_NAME"].ToString().Trim();
                             i++;
                         }
+                        // Worksheets ("Arkusz1$", "'Dane 1$'") come before named ranges, so
+                        // callers reading sheets[0] get a worksheet.
+                        excelSheets = excelSheets.OrderBy(n => n.EndsWith("$") || n.EndsWith("$'") ? 0 : 1).ToArray();
                     }
                 }
             }

@@ -116,7 +116,8 @@ namespace i_ImpKlExlNexo
             }
             catch (Exception ex)
             {
-                RadWindow.Alert(new DialogParameters() { Content = "Błąd podczas uruchamiana aplikacji. " + ex.Message, Header = "Błąd" });
+                // RunLog runs on a worker thread, so the alert is shown through the UI thread too.
+                Application.Current.Dispatcher.Invoke(() => RadWindow.Alert(new DialogParameters() { Content = "Błąd podczas uruchamiana aplikacji. " + ex.Message, Header = "Błąd" }));
             }
         }
 
@@ -155,15 +156,27 @@ namespace i_ImpKlExlNexo
 
             try
             {
-                converted = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                    icon.ToBitmap().GetHbitmap(),
-                    IntPtr.Zero,
-                    Int32Rect.Empty,
-                    BitmapSizeOptions.FromEmptyOptions());
+                // The bitmap and its GDI handle are released once the image has been copied.
+                using (System.Drawing.Bitmap bitmap = icon.ToBitmap())
+                {
+                    IntPtr hBitmap = bitmap.GetHbitmap();
+                    try
+                    {
+                        converted = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
+                            hBitmap,
+                            IntPtr.Zero,
+                            Int32Rect.Empty,
+                            BitmapSizeOptions.FromEmptyOptions());
+                    }
+                    finally { DeleteObject(hBitmap); }
+                }
             }
             catch { }
 
             return converted;
         }
+
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
     }
 }

@@ -96,22 +96,22 @@ namespace i_ImpKlExlNexo.Models
         [TypeConverter(typeof(MyConverterOsoba))]
         public string Zdjecie2 { get; set; }
 
-        [Display(Name = "Zdjęcie 3", GroupName = "Opis", Order = 306)]
+        [Display(Name = "Zdjęcie 3", GroupName = "Opis", Order = 307)]
         [TypeConverter(typeof(MyConverterOsoba))]
         public string Zdjecie3 { get; set; }
 
-        [Display(Name = "Zdjęcie 4", GroupName = "Opis", Order = 307)]
+        [Display(Name = "Zdjęcie 4", GroupName = "Opis", Order = 308)]
         [TypeConverter(typeof(MyConverterOsoba))]
         public string Zdjecie4 { get; set; }
 
-        [Display(Name = "Zdjęcie 5", GroupName = "Opis", Order = 308)]
+        [Display(Name = "Zdjęcie 5", GroupName = "Opis", Order = 309)]
         [TypeConverter(typeof(MyConverterOsoba))]
         public string Zdjecie5 { get; set; }
 
         #region RACHUNKI 
         /// <summary>
         /// Orders are spaced by group: PODSTAWOWE 0-16, Rachunki 100-101, Kontakty 200-201, Opis
-        /// 300-308, POLA WŁASNE 1100 and up. A new field keeps its place only if it takes a number
+        /// 300-309, POLA WŁASNE 1100 and up. A new field keeps its place only if it takes a number
         /// in its group's range.
         /// </summary>
         [Display(Name = "Numer", GroupName = "Rachunki", Order = 100)]

@@ -77,15 +77,15 @@ namespace i_ImpKlExlNexo.Models
         [TypeConverter(typeof(MyConverterKlient))]
         public string Zdjecie2 { get; set; }
 
-        [Display(Name = "Zdjęcie 3", GroupName = "Opis", Order = 306)]
+        [Display(Name = "Zdjęcie 3", GroupName = "Opis", Order = 307)]
         [TypeConverter(typeof(MyConverterKlient))]
         public string Zdjecie3 { get; set; }
 
-        [Display(Name = "Zdjęcie 4", GroupName = "Opis", Order = 307)]
+        [Display(Name = "Zdjęcie 4", GroupName = "Opis", Order = 308)]
         [TypeConverter(typeof(MyConverterKlient))]
         public string Zdjecie4 { get; set; }
 
-        [Display(Name = "Zdjęcie 5", GroupName = "Opis", Order = 308)]
+        [Display(Name = "Zdjęcie 5", GroupName = "Opis", Order = 309)]
         [TypeConverter(typeof(MyConverterKlient))]
         public string Zdjecie5 { get; set; }
 

@@ -245,13 +245,14 @@ namespace i_ImpKlExlNexo.ViewModel
                         string sciezka = WybierzSciezkePliku();
                         if (!string.IsNullOrEmpty(sciezka))
                         {
+                            string poprzedniaSciezka = SciezkaDoPliku;
                             SciezkaDoPliku = sciezka;
                             // The dialog gets the path from Settings, which the setter above has
                             // just written.
                             pm = new PropertyMappingKlient(i_ImpKlExlNexo.Properties.Settings.Default.SciezkaDoPliku);
                             pm.ShowDialog();
                             // The new mapping and data are applied only when the dialog returns
-                            // true. Cancelling keeps the previous mapping and table.
+                            // true. Cancelling keeps the previous path, mapping and table.
                             if (pm.DialogResult.HasValue)
                             {
                                 if (pm.DialogResult.Value)
@@ -262,6 +263,7 @@ namespace i_ImpKlExlNexo.ViewModel
                                     WyciaganieDanychWgMapingu();
                                 }
                             }
+                            if (pm.DialogResult != true) SciezkaDoPliku = poprzedniaSciezka;
                         }
                     }
                     else
@@ -327,6 +329,10 @@ namespace i_ImpKlExlNexo.ViewModel
                                 // an empty path means the profile is treated as damaged.
                                 if ((pr.Parametry != null) && !string.IsNullOrEmpty(pr.Parametry.SciezkaDoPliku) && File.Exists(pr.Parametry.SciezkaDoPliku))
                                 {
+                                    // Cancelling the mapping dialog puts back the previous path and
+                                    // custom fields.
+                                    string poprzedniaSciezka = SciezkaDoPliku;
+                                    Dictionary<string, PWObjectKlient> poprzedniSlownikPW = PageSelectPropertyKlient_ViewModel.SlownikPW;
                                     SciezkaDoPliku = pr.Parametry.SciezkaDoPliku;
                                     //odtworzyć słownik pw -- zapis w profilu
 
@@ -343,6 +349,11 @@ namespace i_ImpKlExlNexo.ViewModel
                                             MappingColumns = pm.PropertyMap;
                                             WyciaganieDanychWgMapingu();
                                         }
+                                    }
+                                    if (pm.DialogResult != true)
+                                    {
+                                        SciezkaDoPliku = poprzedniaSciezka;
+                                        PageSelectPropertyKlient_ViewModel.SlownikPW = poprzedniSlownikPW;
                                     }
                                 }
                                 else if ((pr.Parametry != null) && !string.IsNullOrEmpty(pr.Parametry.SciezkaDoPliku))
@@ -367,9 +378,9 @@ namespace i_ImpKlExlNexo.ViewModel
                 }
 
             }
-            catch
+            catch (Exception ex)
             {
-
+                MessageBox.Show("Błąd wczytywania profilu:\n\n" + ex.Message, "Błąd");
             }
         }
 
@@ -668,18 +679,21 @@ namespace i_ImpKlExlNexo.ViewModel
 
                 DlaExcel pomocnicze = new DlaExcel();
                 // Reads from the path stored in Settings, which the SciezkaDoPliku setter keeps
-                // equal to the displayed path. TablicaDanych is assigned only if the read
-                // succeeds. On any exception it keeps its previous table.
+                // equal to the displayed path.
                 TablicaDanych = pomocnicze.CzytajDane(pomocnicze.GetConnectionString(i_ImpKlExlNexo.Properties.Settings.Default.SciezkaDoPliku), query);
             }
-            catch
+            catch (Exception ex)
             {
+                // The earlier table no longer matches the mapping, so it is dropped and not
+                // imported.
+                TablicaDanych = null;
+                MessageBox.Show("Błąd odczytu pliku Excel:\n\n" + ex.Message, "Błąd odczytu pliku Excel", MessageBoxButton.OK, MessageBoxImage.Warning);
             }
         }
 
         /// <summary>
-        /// Command handler. A second click is refused while TrwaWczytywanie is true. FinishAction
-        /// sets that flag itself.
+        /// Command handler. A second click is refused while TrwaWczytywanie is true. The flag is set
+        /// here before the import task starts, and FinishAction clears it.
         /// </summary>
         public async void FinishButton_Click(object obj)
         {
@@ -691,6 +705,7 @@ namespace i_ImpKlExlNexo.ViewModel
                     {
                         // Runs on the thread pool so the window stays responsive. The property
                         // setters then raise PropertyChanged from that thread.
+                        TrwaWczytywanie = true;
                         await Task.Run(() => FinishAction());
                     }
                     else
@@ -714,8 +729,9 @@ namespace i_ImpKlExlNexo.ViewModel
         {
             try
             {
-                // Set first so that repeated clicks show the "in progress" message. It is cleared
-                // at the end of the method, outside the try, so it is reset after a failure too.
+                // Also set by FinishButton_Click, so that repeated clicks show the "in progress"
+                // message. It is cleared at the end of the method, outside the try, so it is reset
+                // after a failure too.
                 TrwaWczytywanie = true;
                 // These counters and linia are static on OperacjeNexoKlient. They must be reset
                 // here, otherwise the final status adds up the totals of earlier runs.

@@ -179,13 +179,15 @@ namespace i_ImpKlExlNexo.ViewModel
                         string sPlik = WybierzSciezkePliku();
                         if (!string.IsNullOrEmpty(sPlik))
                         {
+                            string poprzedniaSciezka = SciezkaDoPliku;
                             SciezkaDoPliku = sPlik;
                             // The dialog gets the path from the settings, so the assignment above
                             // has to run first.
                             pm = new PropertyMappingOsoba(Properties.Settings.Default.SciezkaDoPliku);
                             pm.ShowDialog();
                             // DialogResult is null when the window closes without a result. Only
-                            // an explicit true keeps the mapping and reloads the data.
+                            // an explicit true keeps the mapping and reloads the data; otherwise
+                            // the previous path is put back.
                             if (pm.DialogResult.HasValue)
                             {
                                 if (pm.DialogResult.Value == true)
@@ -196,6 +198,7 @@ namespace i_ImpKlExlNexo.ViewModel
                                     WyciaganieDanychWgMapingu();
                                 }
                             }
+                            if (pm.DialogResult != true) SciezkaDoPliku = poprzedniaSciezka;
                         }
 
 
@@ -268,7 +271,10 @@ namespace i_ImpKlExlNexo.ViewModel
                                 if (pc.Parametry != null && !string.IsNullOrEmpty(pc.Parametry.SciezkaDoPliku) && System.IO.File.Exists(pc.Parametry.SciezkaDoPliku))
                                 {
                                     // This must run before WyciaganieDanychWgMapingu, because that
-                                    // method opens the file path held in the settings.
+                                    // method opens the file path held in the settings. Cancelling the
+                                    // mapping dialog puts back the previous path and custom fields.
+                                    string poprzedniaSciezka = SciezkaDoPliku;
+                                    Dictionary<string, PWObjectOsoba> poprzedniSlownikPW = PageSelectPropertyOsoba_ViewModel.SlownikPW;
                                     SciezkaDoPliku = pc.Parametry.SciezkaDoPliku;
                                     PageSelectPropertyOsoba_ViewModel.SlownikPW = pc.SlownikPW;
                                     pm = new PropertyMappingOsoba(pc);
@@ -284,6 +290,11 @@ namespace i_ImpKlExlNexo.ViewModel
                                             MappingColumns = pm.PropertyMap;
                                             WyciaganieDanychWgMapingu();
                                         }
+                                    }
+                                    if (pm.DialogResult != true)
+                                    {
+                                        SciezkaDoPliku = poprzedniaSciezka;
+                                        PageSelectPropertyOsoba_ViewModel.SlownikPW = poprzedniSlownikPW;
                                     }
                                 }
                                 else if (pc.Parametry != null && !string.IsNullOrEmpty(pc.Parametry.SciezkaDoPliku))
@@ -307,7 +318,10 @@ namespace i_ImpKlExlNexo.ViewModel
                     System.Windows.MessageBox.Show("Brak aktywnej licencji !", "Licencja", MessageBoxButton.OK, MessageBoxImage.Warning);
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Błąd wczytywania profilu:\n\n" + ex.Message, "Błąd");
+            }
         }
 
         private void EdytujMapowanie_Click(object obj)
@@ -448,7 +462,7 @@ namespace i_ImpKlExlNexo.ViewModel
             return s;
         }
         /// <summary>
-        /// The exception is rethrown, and the caller's empty catch ends the profile load silently.
+        /// The exception is rethrown, and the caller's catch ends the profile load with a message.
         /// </summary>
         private ProfilClassOsoba Profil(string json)
         {
@@ -466,7 +480,7 @@ namespace i_ImpKlExlNexo.ViewModel
         /// <summary>
         /// Builds a SELECT list of the mapped sheet columns, each aliased to the property it feeds.
         /// For example, Imie mapped to "First name" gives "[First name] as [Imie]". If anything
-        /// fails, TablicaDanych keeps its previous value.
+        /// fails, a message is shown and TablicaDanych is cleared.
         /// </summary>
         private void WyciaganieDanychWgMapingu()
         {
@@ -570,7 +584,13 @@ namespace i_ImpKlExlNexo.ViewModel
                 DlaExcel obj = new DlaExcel();
                 TablicaDanych = obj.CzytajDane(obj.GetConnectionString(Properties.Settings.Default.SciezkaDoPliku), sSQL);
             }
-            catch { }
+            catch (Exception ex)
+            {
+                // The earlier table no longer matches the mapping, so it is dropped and not
+                // imported.
+                TablicaDanych = null;
+                MessageBox.Show("Błąd odczytu pliku Excel:\n\n" + ex.Message, "Błąd odczytu pliku Excel", MessageBoxButton.OK, MessageBoxImage.Warning);
+            }
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
@@ -592,7 +612,9 @@ namespace i_ImpKlExlNexo.ViewModel
                     if (NexoHelperClass.Core.NexoHelperClass.CzySferaUruchomiona())
                     {
                         // The import runs on a worker thread so the window stays responsive. The
-                        // progress properties are updated from that thread.
+                        // progress properties are updated from that thread. The busy flag is set
+                        // before the task starts, so a quick second click is refused.
+                        TrwaWczytywanie = true;
                         await Task.Run(() => FinishAction());
                     }
                     else
@@ -611,8 +633,8 @@ namespace i_ImpKlExlNexo.ViewModel
         {
             try
             {
-                // The busy flag is set and cleared inside FinishAction. It is reset at the end
-                // even after an error, because the outer catch does not rethrow.
+                // The busy flag, already set by FinishButton_Click, is cleared at the end of
+                // FinishAction, even after an error, because the outer catch does not rethrow.
                 TrwaWczytywanie = true;
                 // The counters are static on OperacjeNexoOsoba, so they are zeroed before each
                 // run. Otherwise the final status would add up earlier imports.
@@ -633,8 +655,9 @@ namespace i_ImpKlExlNexo.ViewModel
                 }
                 else
                 {
-                    // The demo licence imports at most 5 rows: 120 rows give 5, 3 rows give 3.
-                    iWszystkichLinii = (dt != null && dt.Rows.Count < 5) ? dt.Rows.Count : 5;
+                    // The demo licence imports at most 5 rows: 120 rows give 5, 3 rows give 3, and
+                    // no table gives 0.
+                    iWszystkichLinii = (dt != null && dt.Rows.Count < 5) ? dt.Rows.Count : (dt == null ? 0 : 5);
                     MessageBox.Show("Wersja demo ograniczona do 5 wierszy", "Licencja demo", MessageBoxButton.OK, MessageBoxImage.Warning);
                 }
 

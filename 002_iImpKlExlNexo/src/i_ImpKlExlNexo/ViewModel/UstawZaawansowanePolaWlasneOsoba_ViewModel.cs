@@ -59,7 +59,8 @@ namespace i_ImpKlExlNexo.ViewModel
 
         /// <summary>
         /// Builds one tab per advanced custom field of Podmiot. Any exception, including a field
-        /// name that is not a valid grid name, is swallowed, and TabLista keeps its previous value.
+        /// name that is not a valid grid name, is shown in a message, and TabLista keeps its
+        /// previous value.
         /// </summary>
         private void LadujZakladki()
         {
@@ -116,8 +117,9 @@ namespace i_ImpKlExlNexo.ViewModel
 
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                System.Windows.MessageBox.Show("Błąd wczytywania pól własnych:\n\n" + ex.Message, "Błąd");
             }
         }
 

@@ -115,7 +115,10 @@ namespace i_ImpKlExlNexo.ViewModel
                     // Deletion needs an explicit Yes.
                     if (Ask.Show("Czy trwale usunąć profil: \"" + WybranyProfil + "\" ? ", "Usuwanie profilu", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                     {
-                        UsunProfil();
+                        if (!UsunProfil())
+                        {
+                            Ask.Show("Nie udało się usunąć profilu", "Błąd");
+                        }
                         // The list is reloaded whether or not UsunProfil succeeded, so it always
                         // shows what the database now holds.
                         ZasilListe();
@@ -134,8 +137,8 @@ namespace i_ImpKlExlNexo.ViewModel
 
         /// <summary>
         /// Loads this user's profile names for this application. Any failure, such as a non-numeric
-        /// first field in sUser or an unreachable database, is swallowed, and ListaProfil keeps its
-        /// previous value, which is null on first load.
+        /// first field in sUser or an unreachable database, is reported in a message, and
+        /// ListaProfil keeps its previous value, which is null on first load.
         /// </summary>
         private void ZasilListe()
         {
@@ -205,6 +208,7 @@ namespace i_ImpKlExlNexo.ViewModel
             }
             catch
             {
+                Ask.Show("Nie udało się pobrać listy profili", "Błąd");
             }
         }
 

@@ -8,6 +8,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Transactions;
 using System.Windows;
 using System.Windows.Input;
 
@@ -105,10 +106,16 @@ namespace i_ImpKlExlNexo.ViewModel
                 // Serialized once so the new-save and overwrite paths store identical content.
                 string json = JsonConvert.SerializeObject(zapis);
 
-                // A new save happens when the list could not be loaded, and then the name is not
-                // checked, so even an empty one is stored. It also happens when a non-empty name
-                // matches no listed name exactly. The match is case-sensitive.
-                if (ListaProfil == null || (!string.IsNullOrEmpty(NazwaProfila) && string.IsNullOrEmpty(ListaProfil.Where(x => x == NazwaProfila).FirstOrDefault())))
+                // Without the list neither an empty nor an existing name can be told apart, so
+                // nothing is saved.
+                if (ListaProfil == null)
+                {
+                    MessageBox.Show("Nie udało się pobrać listy profili", "Błąd");
+                    return;
+                }
+                // A new save happens when a non-empty name matches no listed name exactly. The
+                // match is case-sensitive.
+                if (!string.IsNullOrEmpty(NazwaProfila) && string.IsNullOrEmpty(ListaProfil.Where(x => x == NazwaProfila).FirstOrDefault()))
                 {
                     if (!ZapiszProfilDB(nazwa_profil: NazwaProfila, json_profilu: json, typ: "klient_"))
                     {
@@ -133,11 +140,16 @@ namespace i_ImpKlExlNexo.ViewModel
                     if (MessageBox.Show("Profil o podanej nazwie już istnieje !\n\nCzy nadpisać wybrany profil ? ", "Komunikat", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                     {
                         // The delete runs first, and the save runs only if the delete did not
-                        // throw. If the save then fails, the old profile is already gone. The
-                        // deleted row is named typ followed directly by WybranyProfil. It matches
-                        // the row written below only when typ equals sTyp plus an underscore and
-                        // the picked profile is the one being saved.
-                        if (UsunProfilDB(typ: "klient_") && ZapiszProfilDB(nazwa_profil: NazwaProfila, json_profilu: json, typ: "klient_"))
+                        // throw. Both run in one transaction, so a failed save also undoes the
+                        // delete and the old profile stays. The deleted row is the one the save
+                        // below writes: sTyp, an underscore, then NazwaProfila.
+                        bool nadpisano;
+                        using (TransactionScope transakcja = new TransactionScope())
+                        {
+                            nadpisano = UsunProfilDB(typ: "klient_") && ZapiszProfilDB(nazwa_profil: NazwaProfila, json_profilu: json, typ: "klient_");
+                            if (nadpisano) transakcja.Complete();
+                        }
+                        if (nadpisano)
                         {
                             MessageBox.Show("Nadpisanie profilu zakończone sukcesem !", "Komunikat");
                             Zamknij();
@@ -221,8 +233,8 @@ namespace i_ImpKlExlNexo.ViewModel
             return zap;
         }
         /// <summary>
-        /// Removes the current user's row named typ + WybranyProfil. It returns true whenever no
-        /// exception was thrown, whether or not a row was affected.
+        /// Removes the current user's row named sTyp + "_" + NazwaProfila. It returns true whenever
+        /// no exception was thrown, whether or not a row was affected.
         /// </summary>
         private bool UsunProfilDB(string typ)
         {
@@ -249,7 +261,7 @@ namespace i_ImpKlExlNexo.ViewModel
                         param = new SqlParameter();
                         param.ParameterName = "@nazwa_profilu";
                         param.SqlDbType = SqlDbType.NVarChar;
-                        param.Value = $"{typ}{WybranyProfil}";
+                        param.Value = string.Format("{0}_{1}", sTyp, NazwaProfila);
                         cmd.Parameters.Add(param);
 
                         param = new SqlParameter();

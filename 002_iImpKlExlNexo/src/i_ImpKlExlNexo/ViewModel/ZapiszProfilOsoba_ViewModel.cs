@@ -8,6 +8,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Transactions;
 using System.Windows;
 using System.Windows.Input;
 using i_ImpKlExlNexo.Models;
@@ -108,10 +109,16 @@ namespace i_ImpKlExlNexo.ViewModel
                 // content.
                 string json = JsonConvert.SerializeObject(zapis);
 
-                // A plain save happens when the list failed to load, and then even an empty name
-                // is stored. It also happens when a non-empty name matches no listed name exactly.
-                // The comparison is case-sensitive.
-                if (ListaProfil == null || (!string.IsNullOrEmpty(NazwaProfila) && string.IsNullOrEmpty(ListaProfil.Where(x => x == NazwaProfila).FirstOrDefault())))
+                // Without the list neither an empty nor an existing name can be told apart, so
+                // nothing is saved.
+                if (ListaProfil == null)
+                {
+                    MessageBox.Show("Nie udało się pobrać listy profili", "Błąd");
+                    return;
+                }
+                // A plain save happens when a non-empty name matches no listed name exactly. The
+                // comparison is case-sensitive.
+                if (!string.IsNullOrEmpty(NazwaProfila) && string.IsNullOrEmpty(ListaProfil.Where(x => x == NazwaProfila).FirstOrDefault()))
                 {
                     if (!ZapiszProfilDB(nazwa_profil: NazwaProfila, json_profilu: json))
                     {
@@ -135,11 +142,16 @@ namespace i_ImpKlExlNexo.ViewModel
                     if (MessageBox.Show("Profil o podanej nazwie już istnieje !\n\nCzy nadpisać wybrany profil ? ", "Komunikat", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                     {
                         // The delete comes first, and the save runs only if the delete did not
-                        // throw. If the save fails afterwards, the old profile is gone. The
-                        // deleted row is named "osoba_" + WybranyProfil. It is the row rewritten
-                        // below only when sTyp is "osoba" and the picked profile is the one being
-                        // saved.
-                        if (UsunProfilDB(typ: "osoba_") && ZapiszProfilDB(nazwa_profil: NazwaProfila, json_profilu: json))
+                        // throw. Both run in one transaction, so a failed save also undoes the
+                        // delete and the old profile stays. The deleted row is the one rewritten
+                        // below: sTyp, an underscore, then NazwaProfila.
+                        bool nadpisano;
+                        using (TransactionScope transakcja = new TransactionScope())
+                        {
+                            nadpisano = UsunProfilDB(typ: "osoba_") && ZapiszProfilDB(nazwa_profil: NazwaProfila, json_profilu: json);
+                            if (nadpisano) transakcja.Complete();
+                        }
+                        if (nadpisano)
                         {
                             MessageBox.Show("Nadpisanie profilu zakończone sukcesem !", "Komunikat");
                             Zamknij();
@@ -216,8 +228,8 @@ namespace i_ImpKlExlNexo.ViewModel
             return zap;
         }
         /// <summary>
-        /// Deletes the current user's row named typ + WybranyProfil. It reports success whenever
-        /// nothing threw, even if no row matched.
+        /// Deletes the current user's row named sTyp + "_" + NazwaProfila. It reports success
+        /// whenever nothing threw, even if no row matched.
         /// </summary>
         private bool UsunProfilDB(string typ)
         {
@@ -244,7 +256,7 @@ namespace i_ImpKlExlNexo.ViewModel
                         param = new SqlParameter();
                         param.ParameterName = "@nazwa_profilu";
                         param.SqlDbType = SqlDbType.NVarChar;
-                        param.Value = $"{typ}{WybranyProfil}";
+                        param.Value = string.Format("{0}_{1}", sTyp, NazwaProfila);
                         cmd.Parameters.Add(param);
 
                         param = new SqlParameter();
