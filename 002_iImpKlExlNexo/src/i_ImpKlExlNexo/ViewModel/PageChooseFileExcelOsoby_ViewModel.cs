@@ -657,7 +657,7 @@ namespace i_ImpKlExlNexo.ViewModel
                 {
                     // The demo licence imports at most 5 rows: 120 rows give 5, 3 rows give 3, and
                     // no table gives 0.
-                    iWszystkichLinii = (dt != null && dt.Rows.Count < 5) ? dt.Rows.Count : (dt == null ? 0 : 5);
+                    iWszystkichLinii = dt == null ? 0 : Math.Min(5, dt.Rows.Count);
                     MessageBox.Show("Wersja demo ograniczona do 5 wierszy", "Licencja demo", MessageBoxButton.OK, MessageBoxImage.Warning);
                 }
 
