@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Input;
-using Ask = System.Windows.MessageBox;
 using Pomocne;
 using DlaNexo_WPF.ViewModels.Commands;
 using i_ImpKlExlNexo.Properties;
@@ -90,7 +89,7 @@ namespace i_ImpKlExlNexo.ViewModel
                 // Only closes the window. The chosen name stays in WybranyProfil.
                 if (string.IsNullOrEmpty(WybranyProfil))
                 {
-                    Ask.Show("Nie wybrano profilu", "Alert");
+                    MessageBox.Show("Nie wybrano profilu", "Alert");
                 }
                 else
                 {
@@ -113,11 +112,11 @@ namespace i_ImpKlExlNexo.ViewModel
                 if (!string.IsNullOrEmpty(WybranyProfil))
                 {
                     // Deletion needs an explicit Yes.
-                    if (Ask.Show("Czy trwale usunąć profil: \"" + WybranyProfil + "\" ? ", "Usuwanie profilu", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+                    if (MessageBox.Show("Czy trwale usunąć profil: \"" + WybranyProfil + "\" ? ", "Usuwanie profilu", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                     {
                         if (!UsunProfil())
                         {
-                            Ask.Show("Nie udało się usunąć profilu", "Błąd");
+                            MessageBox.Show("Nie udało się usunąć profilu", "Błąd");
                         }
                         // The list is reloaded whether or not UsunProfil succeeded, so it always
                         // shows what the database now holds.
@@ -126,7 +125,7 @@ namespace i_ImpKlExlNexo.ViewModel
                 }
                 else
                 {
-                    Ask.Show("Nie wybrano żadnej pozycji", "Komunikat");
+                    MessageBox.Show("Nie wybrano żadnej pozycji", "Komunikat");
                 }
             }
             catch
@@ -208,7 +207,7 @@ namespace i_ImpKlExlNexo.ViewModel
             }
             catch
             {
-                Ask.Show("Nie udało się pobrać listy profili", "Błąd");
+                MessageBox.Show("Nie udało się pobrać listy profili", "Błąd");
             }
         }
 

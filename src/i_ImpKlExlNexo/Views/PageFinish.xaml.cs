@@ -1,5 +1,4 @@
 using i_ImpKlExlNexo.Models;
-using NewtonsoftJson = Newtonsoft.Json.JsonConvert;
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;

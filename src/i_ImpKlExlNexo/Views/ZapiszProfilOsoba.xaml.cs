@@ -3,7 +3,6 @@ using i_ImpKlExlNexo.ViewModel;
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
-using MessageBox = Telerik.Windows.Controls.RadWindow;
 
 namespace i_ImpKlExlNexo.Views
 {
