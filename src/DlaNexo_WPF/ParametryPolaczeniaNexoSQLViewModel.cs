@@ -53,7 +53,7 @@ namespace DlaNexo_WPF.ViewModels
         private double _heightRadWindow;
         private BadgeType _serverBadgeType;
         private BadgeType _podmiotBadgeType;
-        private bool _isEnabled;
+        private bool _isEnabledAutentykacja;
 
         private ObservableCollection<string> _serwery { get; set; }
         private ObservableCollection<string> _bazyDanych { get; set; }
@@ -154,7 +154,7 @@ namespace DlaNexo_WPF.ViewModels
         public void ShowSpeechBubbles(object sender, string type)
         {
             RadCallout radCallout = new RadCallout();
-            radCallout.Background = (Brush)Brushes.Gray;
+            radCallout.Background = Brushes.Gray;
             // Only "podmiot" and "serwer" pick a message; any other type gives an empty bubble.
             radCallout.Content = type == "podmiot" ? messagePodmiot : type == "serwer" ? messageServer : "";
             radCallout.CalloutType = CalloutType.Rectangle;
@@ -180,7 +180,7 @@ namespace DlaNexo_WPF.ViewModels
         public void AutentykacjaUstawCzyAktywna()
         {
             // User name and password are editable only for SQL login.
-            bool b = Autentykacja ? false : true;
+            bool b = !Autentykacja;
             NazwaUseraSqlCzyAktywna = b;
             HasloUseraSqlCzyAktywne = b;
         }
@@ -325,7 +325,7 @@ namespace DlaNexo_WPF.ViewModels
                 using (SqlConnection sql = new SqlConnection())
                 {
                     // This tests the selected database itself, not just the server.
-                    sql.ConnectionString = ZrobDBConnString($"{BazaDanych}");
+                    sql.ConnectionString = ZrobDBConnString(BazaDanych);
                     sql.Open();
                     PodmiotBadgeWysokosc = 20;
                     PodmiotBadgeType = BadgeType.Valid;
@@ -361,13 +361,12 @@ namespace DlaNexo_WPF.ViewModels
                 {
                     BazyDanych.Clear();
 
-                    SqlCommand sqlCommand = new SqlCommand();
                     using (SqlConnection dataConnection = new SqlConnection(ZrobDBConnString("")))
                     {
                         dataConnection.Open();
-                        using (SqlCommand sqlCommand1 = new SqlCommand("SELECT name FROM master.dbo.sysdatabases WHERE databasepropertyex( name, 'status' ) = 'ONLINE'", dataConnection))
+                        using (SqlCommand sqlCommand = new SqlCommand("SELECT name FROM master.dbo.sysdatabases WHERE databasepropertyex( name, 'status' ) = 'ONLINE'", dataConnection))
                         {
-                            using (SqlDataReader sqlDataReader = sqlCommand1.ExecuteReader())
+                            using (SqlDataReader sqlDataReader = sqlCommand.ExecuteReader())
                             {
                                 while (sqlDataReader.Read())
                                 {
@@ -383,13 +382,13 @@ namespace DlaNexo_WPF.ViewModels
                                         // whole scan through the outer catch instead.
                                         try
                                         {
-                                            using (SqlCommand sqlCommand2 = new SqlCommand("SELECT Name, VersionMajor, VersionMinor, VersionBuild, VersionRevision FROM InsLauncher.InstalledProducts", sqlConnection))
+                                            using (SqlCommand productsCommand = new SqlCommand("SELECT Name, VersionMajor, VersionMinor, VersionBuild, VersionRevision FROM InsLauncher.InstalledProducts", sqlConnection))
                                             {
-                                                using (SqlDataReader sqlDataReader1 = sqlCommand2.ExecuteReader())
+                                                using (SqlDataReader productsReader = productsCommand.ExecuteReader())
                                                 {
-                                                    while (sqlDataReader1.Read())
+                                                    while (productsReader.Read())
                                                     {
-                                                        if ((string)sqlDataReader1["Name"] == "Nexo")
+                                                        if ((string)productsReader["Name"] == "Nexo")
                                                         {
                                                             BazyDanych.Add(name);
                                                         }
@@ -721,11 +720,11 @@ namespace DlaNexo_WPF.ViewModels
         {
             get
             {
-                return _isEnabled;
+                return _isEnabledAutentykacja;
             }
             set
             {
-                _isEnabled = value;
+                _isEnabledAutentykacja = value;
                 OnPropertyChanged("IsEnabledAutentykacja");
             }
 
