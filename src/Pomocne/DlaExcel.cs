@@ -40,7 +40,6 @@ namespace Pomocne
             // With no file set, nothing is rebuilt and any earlier mapping table stays in place.
             if (!string.IsNullOrEmpty(sFileName))
             {
-                dtTabelaMapingu = null;
                 dtTabelaMapingu = new DataTable("TabelaMapowania");
                 DataColumn dc = new DataColumn();
                 dc.DataType = System.Type.GetType("System.String");
@@ -54,10 +53,9 @@ namespace Pomocne
                 // Reads the whole first sheet only to learn its column names.
                 DataTable dt = CzytajKolumnyExcel(GetConnectionString(sFileName)).Tables[0];
 
-                int i = 0;
                 foreach (DataColumn c in dt.Columns)
                 {
-                    string sKolumna = dt.Columns[i].ColumnName.ToString().Trim();
+                    string sKolumna = c.ColumnName.Trim();
 
                     DataRow drRow = dtTabelaMapingu.NewRow();
                     drRow["Source"] = sKolumna;
@@ -78,8 +76,6 @@ namespace Pomocne
                     }
                    
                     dtTabelaMapingu.Rows.Add(drRow);
-
-                    i++;
                 }
             }
         }
@@ -103,7 +99,6 @@ namespace Pomocne
                 using (OleDbCommand cmd = new OleDbCommand())
                 {
                     cmd.Connection = con;
-                    var tabela = con.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
 
                     DataTable dt = new DataTable();
                     // Only the sheet GetSheetNames lists first is read: the first worksheet by the

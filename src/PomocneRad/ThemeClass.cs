@@ -2,8 +2,6 @@ using System.Collections.Generic;
 
 using Telerik.Windows.Controls;
 
-using PomocneRad;
-
 namespace PomocneRad
 {
     /// <summary>
