@@ -35,7 +35,7 @@ namespace i_ImpKlExlNexo.ViewModel
     public class PageChooseFileExcelKlienci_ViewModel : INotifyPropertyChanged
     {
         private PropertyMappingKlient pm;
-        private PropertyMappingKlient PM;
+        private PropertyMappingKlient zatwierdzoneMapowanie;
         private Visibility _vis1;
         private Visibility _vis2;
         private bool _pomijaj;
@@ -193,10 +193,7 @@ namespace i_ImpKlExlNexo.ViewModel
 
             get
             {
-                int istart = _sciezka.Length;
-                int start = 55;
                 return _sciezka;
-
             }
             set
             {
@@ -257,7 +254,7 @@ namespace i_ImpKlExlNexo.ViewModel
                             {
                                 if (pm.DialogResult.Value)
                                 {
-                                    PM = pm;
+                                    zatwierdzoneMapowanie = pm;
                                     Visibility1 = Visibility.Visible;
                                     MappingColumns = pm.PropertyMap;
                                     WyciaganieDanychWgMapingu();
@@ -344,7 +341,7 @@ namespace i_ImpKlExlNexo.ViewModel
                                     {
                                         if (pm.DialogResult.Value)
                                         {
-                                            PM = pm;
+                                            zatwierdzoneMapowanie = pm;
                                             Visibility1 = Visibility.Visible;
                                             MappingColumns = pm.PropertyMap;
                                             WyciaganieDanychWgMapingu();
@@ -390,16 +387,14 @@ namespace i_ImpKlExlNexo.ViewModel
             {
                 // Needs a previously accepted mapping. It builds a profile from the current state,
                 // so the dialog opens with the present mapping, parameters and custom fields.
-                if (PM != null)
+                if (zatwierdzoneMapowanie != null)
                 {
                     ProfilClassKlient pr = new ProfilClassKlient();
 
 
                     pr.UstawieniaMapowania = MappingColumns;
-                    pr.Parametry = new ParametryClassKlient();
                     pr.Parametry = PropertyMappingKlient.Parametry;
                     //slownik pw
-                    pr.SlownikPW = new Dictionary<string, PWObjectKlient>();
                     pr.SlownikPW = PageSelectPropertyKlient_ViewModel.SlownikPW;
                     PropertyMappingKlient pmp = new PropertyMappingKlient(pr);
                     pmp.ShowDialog();
@@ -407,7 +402,7 @@ namespace i_ImpKlExlNexo.ViewModel
                     {
                         if (pmp.DialogResult.Value)
                         {
-                            PM = pmp;
+                            zatwierdzoneMapowanie = pmp;
                             MappingColumns = pmp.PropertyMap;
                             WyciaganieDanychWgMapingu();
                         }
@@ -504,23 +499,23 @@ namespace i_ImpKlExlNexo.ViewModel
                         queryCommand.CommandType = CommandType.StoredProcedure;
                         queryCommand.Connection = connection;
                         queryCommand.CommandText = "[__i-sys_Pobierz_Parametr]";
-                        SqlParameter paran_app = new SqlParameter();
-                        paran_app.ParameterName = "@nazwa_app";
-                        paran_app.SqlDbType = SqlDbType.NVarChar;
-                        paran_app.Value = i_ImpKlExlNexo.Properties.Settings.Default.Nazwa;
-                        queryCommand.Parameters.Add(paran_app);
+                        SqlParameter param_app = new SqlParameter();
+                        param_app.ParameterName = "@nazwa_app";
+                        param_app.SqlDbType = SqlDbType.NVarChar;
+                        param_app.Value = i_ImpKlExlNexo.Properties.Settings.Default.Nazwa;
+                        queryCommand.Parameters.Add(param_app);
 
-                        SqlParameter paran_prof = new SqlParameter();
-                        paran_prof.ParameterName = "@nazwa_profilu";
-                        paran_prof.SqlDbType = SqlDbType.NVarChar;
-                        paran_prof.Value = nazwa_profilu;
-                        queryCommand.Parameters.Add(paran_prof);
+                        SqlParameter param_prof = new SqlParameter();
+                        param_prof.ParameterName = "@nazwa_profilu";
+                        param_prof.SqlDbType = SqlDbType.NVarChar;
+                        param_prof.Value = nazwa_profilu;
+                        queryCommand.Parameters.Add(param_prof);
 
-                        SqlParameter paran_user_id = new SqlParameter();
-                        paran_user_id.ParameterName = "@id_usera";
-                        paran_user_id.SqlDbType = SqlDbType.Int;
-                        paran_user_id.Value = iid_usera;
-                        queryCommand.Parameters.Add(paran_user_id);
+                        SqlParameter param_user_id = new SqlParameter();
+                        param_user_id.ParameterName = "@id_usera";
+                        param_user_id.SqlDbType = SqlDbType.Int;
+                        param_user_id.Value = iid_usera;
+                        queryCommand.Parameters.Add(param_user_id);
 
                         using (SqlDataReader dr = queryCommand.ExecuteReader())
                         {
@@ -588,67 +583,58 @@ namespace i_ImpKlExlNexo.ViewModel
                 }
                 if (MappingColumns.Adres != null)
                 {
+                    // A failure in this section is swallowed. Columns added before it stay in
+                    // the query, and the remaining sections are still read.
+                    try
                     {
-                        // A failure in this section is swallowed. Columns added before it stay in
-                        // the query, and the remaining sections are still read.
-                        try
+                        foreach (PropertyInfo prop in MappingColumns.Adres.GetType().GetProperties())
                         {
-                            foreach (PropertyInfo prop in MappingColumns.Adres.GetType().GetProperties())
+                            string alias = string.Format(" as [{0}]", prop.Name);
+                            string nazwaKolumny = string.Format("[{0}]", prop.GetValue(MappingColumns.Adres, null));
+                            if (!string.IsNullOrEmpty(nazwaKolumny.Replace("[", "").Replace("]", "")))
                             {
-                                string alias = string.Format(" as [{0}]", prop.Name);
-                                string nazwaKolumny = string.Format("[{0}]", prop.GetValue(MappingColumns.Adres, null));
-                                if (!string.IsNullOrEmpty(nazwaKolumny.Replace("[", "").Replace("]", "")))
-                                {
-                                    query += (i == 0) ? nazwaKolumny + alias : " , " + nazwaKolumny + alias;
-                                    i++;
-                                }
+                                query += (i == 0) ? nazwaKolumny + alias : " , " + nazwaKolumny + alias;
+                                i++;
                             }
                         }
-                        catch { }
                     }
-
+                    catch { }
                 }
 
                 if (MappingColumns.AdresyDodatkowe != null)
                 {
+                    try
                     {
-                        try
+                        foreach (PropertyInfo prop in MappingColumns.AdresyDodatkowe.GetType().GetProperties())
                         {
-                            foreach (PropertyInfo prop in MappingColumns.AdresyDodatkowe.GetType().GetProperties())
+                            string alias = string.Format(" as [{0}]", prop.Name);
+                            string nazwaKolumny = string.Format("[{0}]", prop.GetValue(MappingColumns.AdresyDodatkowe, null));
+                            if (!string.IsNullOrEmpty(nazwaKolumny.Replace("[", "").Replace("]", "")))
                             {
-                                string alias = string.Format(" as [{0}]", prop.Name);
-                                string nazwaKolumny = string.Format("[{0}]", prop.GetValue(MappingColumns.AdresyDodatkowe, null));
-                                if (!string.IsNullOrEmpty(nazwaKolumny.Replace("[", "").Replace("]", "")))
-                                {
-                                    query += (i == 0) ? nazwaKolumny + alias : " , " + nazwaKolumny + alias;
-                                    i++;
-                                }
+                                query += (i == 0) ? nazwaKolumny + alias : " , " + nazwaKolumny + alias;
+                                i++;
                             }
                         }
-                        catch { }
                     }
-
+                    catch { }
                 }
 
                 if (MappingColumns.Kontakty != null)
                 {
+                    try
                     {
-                        try
+                        foreach (PropertyInfo prop in MappingColumns.Kontakty.GetType().GetProperties())
                         {
-                            foreach (PropertyInfo prop in MappingColumns.Kontakty.GetType().GetProperties())
+                            string alias = string.Format(" as [{0}]", prop.Name);
+                            string nazwaKolumny = string.Format("[{0}]", prop.GetValue(MappingColumns.Kontakty, null));
+                            if (!string.IsNullOrEmpty(nazwaKolumny.Replace("[", "").Replace("]", "")))
                             {
-                                string alias = string.Format(" as [{0}]", prop.Name);
-                                string nazwaKolumny = string.Format("[{0}]", prop.GetValue(MappingColumns.Kontakty, null));
-                                if (!string.IsNullOrEmpty(nazwaKolumny.Replace("[", "").Replace("]", "")))
-                                {
-                                    query += (i == 0) ? nazwaKolumny + alias : " , " + nazwaKolumny + alias;
-                                    i++;
-                                }
+                                query += (i == 0) ? nazwaKolumny + alias : " , " + nazwaKolumny + alias;
+                                i++;
                             }
                         }
-                        catch { }
                     }
-
+                    catch { }
                 }
 
                 //Pola własne
@@ -760,20 +746,16 @@ namespace i_ImpKlExlNexo.ViewModel
                 {
                     try
                     {
-                        string czy_wczytano;
-                        {
-                            czy_wczytano = "";
-                            // Shows the 1-based number of the row about to be written. For
-                            // example, "Wczytywanie 3 z 5" appears before the third of five rows.
-                            StatusProgressBar = "Wczytywanie " + (ValueProgressBar + 1) + " z " + MaxProgressBar;
+                        string czy_wczytano = "";
+                        // Shows the 1-based number of the row about to be written. For example,
+                        // "Wczytywanie 3 z 5" appears before the third of five rows.
+                        StatusProgressBar = "Wczytywanie " + (ValueProgressBar + 1) + " z " + MaxProgressBar;
 
-                            // Pomijaj is true from the constructor. Its setter raises no change
-                            // notification.
-                            OperacjeNexoKlient.ZapiszKartoteke(Tabela.Rows[i], Pomijaj, out czy_wczytano);
-                            ValueProgressBar = ValueProgressBar + 1;
-                            logi.Add(czy_wczytano);
-                        }
-
+                        // Pomijaj is true from the constructor. Its setter raises no change
+                        // notification.
+                        OperacjeNexoKlient.ZapiszKartoteke(Tabela.Rows[i], Pomijaj, out czy_wczytano);
+                        ValueProgressBar = ValueProgressBar + 1;
+                        logi.Add(czy_wczytano);
                     }
                     catch (Exception ex)
                     {

@@ -28,19 +28,19 @@ namespace i_ImpKlExlNexo.ViewModel
     public class PageChooseFileExcelOsoby_ViewModel : INotifyPropertyChanged
     {
         private Views.PropertyMappingOsoba pm;
-        private Views.PropertyMappingOsoba PM;
+        private Views.PropertyMappingOsoba zatwierdzoneMapowanie;
         private List<string> logi = new List<string>();
         public PageChooseFileExcelOsoby_ViewModel()
         {
-            SciezkaDoPliku = @"Aby wybrać plik Excel kliknij  przycisk " + "\"" + "Wybierz Plik" + "\"";
-            WybierzPlik = new RelayCommand(new Action<object>(Wybierz_Plik));
-            WyczyscPlik = new RelayCommand(new Action<object>(Wyczysc_Plik));
-            WczytajProfil = new RelayCommand(new Action<object>(WczytajProfil_Click));
-            EdytujMapowanie = new RelayCommand(new Action<object>(EdytujMapowanie_Click));
-            ZobaczExcel = new RelayCommand(new Action<object>(radMapowanie_Click));
-            ZobaczLogi = new RelayCommand(new Action<object>(ZobaczLogi_Click));
-            ZapiszProfil = new RelayCommand(new Action<object>(ZapiszProfil_Click));
-            Wczytaj = new RelayCommand(new Action<object>(FinishButton_Click));
+            SciezkaDoPliku = "Aby wybrać plik Excel kliknij  przycisk \"Wybierz Plik\"";
+            WybierzPlik = new RelayCommand(Wybierz_Plik);
+            WyczyscPlik = new RelayCommand(Wyczysc_Plik);
+            WczytajProfil = new RelayCommand(WczytajProfil_Click);
+            EdytujMapowanie = new RelayCommand(EdytujMapowanie_Click);
+            ZobaczExcel = new RelayCommand(radMapowanie_Click);
+            ZobaczLogi = new RelayCommand(ZobaczLogi_Click);
+            ZapiszProfil = new RelayCommand(ZapiszProfil_Click);
+            Wczytaj = new RelayCommand(FinishButton_Click);
             // Pomijaj is passed to OperacjeNexoOsoba.ZapiszKartoteke for every row. It starts as
             // true and raises no change notification.
             Pomijaj = true;
@@ -190,9 +190,9 @@ namespace i_ImpKlExlNexo.ViewModel
                             // the previous path is put back.
                             if (pm.DialogResult.HasValue)
                             {
-                                if (pm.DialogResult.Value == true)
+                                if (pm.DialogResult.Value)
                                 {
-                                    PM = pm;
+                                    zatwierdzoneMapowanie = pm;
                                     Visibility1 = Visibility.Visible;
                                     MappingColumns = pm.PropertyMap;
                                     WyciaganieDanychWgMapingu();
@@ -213,9 +213,9 @@ namespace i_ImpKlExlNexo.ViewModel
                     System.Windows.MessageBox.Show("Brak aktywnej licencji !", "Licencja", MessageBoxButton.OK, MessageBoxImage.Warning);
                 }
             }
-            catch (OleDbException excel)
+            catch (OleDbException oleEx)
             {
-                if (MessageBox.Show("Błąd odczytu pliku Excel:\n\n" + excel.Message + "\n\nJeśli błąd pojawia się w momencie otwierania pliku Excel,\nzainstaluj biblioteki OLEDB.\n\nCzy chcesz to zrobić teraz?\n", "Błąd odczytu pliku Excel", MessageBoxButton.YesNo, MessageBoxImage.Warning) == MessageBoxResult.Yes)
+                if (MessageBox.Show("Błąd odczytu pliku Excel:\n\n" + oleEx.Message + "\n\nJeśli błąd pojawia się w momencie otwierania pliku Excel,\nzainstaluj biblioteki OLEDB.\n\nCzy chcesz to zrobić teraz?\n", "Błąd odczytu pliku Excel", MessageBoxButton.YesNo, MessageBoxImage.Warning) == MessageBoxResult.Yes)
                 {
                     ZainstalujOLEDB();
                 }
@@ -243,8 +243,8 @@ namespace i_ImpKlExlNexo.ViewModel
                 // maximum, and the setter then shows Visibility2. This line must stay after them
                 // to hide it again.
                 Visibility2 = Visibility.Hidden;
-                StatusProgressBar = @"0/0";
-                SciezkaDoPliku = @"Aby wybrać plik Excel kliknij  przycisk " + "\"" + "Wybierz Plik" + "\"";
+                StatusProgressBar = "0/0";
+                SciezkaDoPliku = "Aby wybrać plik Excel kliknij  przycisk \"Wybierz Plik\"";
             }
             catch { }
         }
@@ -283,9 +283,9 @@ namespace i_ImpKlExlNexo.ViewModel
 
                                     if (pm.DialogResult.HasValue)
                                     {
-                                        if (pm.DialogResult.Value == true)
+                                        if (pm.DialogResult.Value)
                                         {
-                                            PM = pm;
+                                            zatwierdzoneMapowanie = pm;
                                             Visibility1 = Visibility.Visible;
                                             MappingColumns = pm.PropertyMap;
                                             WyciaganieDanychWgMapingu();
@@ -328,25 +328,23 @@ namespace i_ImpKlExlNexo.ViewModel
         {
             try
             {
-                // PM is set only after a mapping dialog returned true, so editing does nothing
-                // until a file or profile has been mapped.
-                if (PM != null)
+                // zatwierdzoneMapowanie is set only after a mapping dialog returned true, so
+                // editing does nothing until a file or profile has been mapped.
+                if (zatwierdzoneMapowanie != null)
                 {
                     // The profile is rebuilt from the current in-memory state, so the dialog opens
                     // with the mapping and dictionary currently in use.
                     ProfilClassOsoba pc = new ProfilClassOsoba();
                     pc.UstawieniaMapowania = MappingColumns;
-                    pc.Parametry = new ParametryClassOsoba();
                     pc.Parametry = PropertyMappingOsoba.Parametry;
-                    pc.SlownikPW = new Dictionary<string, PWObjectOsoba>();
                     pc.SlownikPW = PageSelectPropertyOsoba_ViewModel.SlownikPW;
                     PropertyMappingOsoba p = new PropertyMappingOsoba(pc);
                     p.ShowDialog();
                     if (p.DialogResult.HasValue)
                     {
-                        if (p.DialogResult.Value == true)
+                        if (p.DialogResult.Value)
                         {
-                            PM = p;
+                            zatwierdzoneMapowanie = p;
                             MappingColumns = p.PropertyMap;
                             WyciaganieDanychWgMapingu();
                         }
@@ -486,19 +484,19 @@ namespace i_ImpKlExlNexo.ViewModel
         {
             try
             {
-                string sSQL = @"SELECT ";
+                string sSQL = "SELECT ";
                 int iSql = 0;
                 foreach (var item in MappingColumns.GetType().GetProperties())
                 {
-                    string katr = string.Format(" as [{0}]", item.Name);
-                    string kol = string.Format("[{0}]", item.GetValue(MappingColumns, null));
+                    string alias = string.Format(" as [{0}]", item.Name);
+                    string nazwaKolumny = string.Format("[{0}]", item.GetValue(MappingColumns, null));
                     // Brackets are stripped before the test, so an unmapped property, which
                     // formats as "[]", adds no column.
-                    if (!string.IsNullOrEmpty(kol.Replace("[", "").Replace("]", "")))
+                    if (!string.IsNullOrEmpty(nazwaKolumny.Replace("[", "").Replace("]", "")))
                     {
                         // iSql counts the columns already added, so only the first one goes in
                         // without a leading comma.
-                        sSQL += (iSql == 0) ? kol + katr : " , " + kol + katr;
+                        sSQL += (iSql == 0) ? nazwaKolumny + alias : " , " + nazwaKolumny + alias;
                         iSql += 1;
                     }
                 }
@@ -510,11 +508,11 @@ namespace i_ImpKlExlNexo.ViewModel
                     {
                         foreach (var item in MappingColumns.Adres.GetType().GetProperties())
                         {
-                            string katr = string.Format(" as [{0}]", item.Name);
-                            string kol = string.Format("[{0}]", item.GetValue(MappingColumns.Adres, null));
-                            if (!string.IsNullOrEmpty(kol.Replace("[", "").Replace("]", "")))
+                            string alias = string.Format(" as [{0}]", item.Name);
+                            string nazwaKolumny = string.Format("[{0}]", item.GetValue(MappingColumns.Adres, null));
+                            if (!string.IsNullOrEmpty(nazwaKolumny.Replace("[", "").Replace("]", "")))
                             {
-                                sSQL += (iSql == 0) ? kol + katr : " , " + kol + katr;
+                                sSQL += (iSql == 0) ? nazwaKolumny + alias : " , " + nazwaKolumny + alias;
                                 iSql += 1;
                             }
                         }
@@ -529,11 +527,11 @@ namespace i_ImpKlExlNexo.ViewModel
                     {
                         foreach (var item in MappingColumns.AdresyDodatkowe.GetType().GetProperties())
                         {
-                            string katr = string.Format(" as [{0}]", item.Name);
-                            string kol = string.Format("[{0}]", item.GetValue(MappingColumns.AdresyDodatkowe, null));
-                            if (!string.IsNullOrEmpty(kol.Replace("[", "").Replace("]", "")))
+                            string alias = string.Format(" as [{0}]", item.Name);
+                            string nazwaKolumny = string.Format("[{0}]", item.GetValue(MappingColumns.AdresyDodatkowe, null));
+                            if (!string.IsNullOrEmpty(nazwaKolumny.Replace("[", "").Replace("]", "")))
                             {
-                                sSQL += (iSql == 0) ? kol + katr : " , " + kol + katr;
+                                sSQL += (iSql == 0) ? nazwaKolumny + alias : " , " + nazwaKolumny + alias;
                                 iSql += 1;
                             }
                         }
@@ -548,11 +546,11 @@ namespace i_ImpKlExlNexo.ViewModel
                     {
                         foreach (var item in MappingColumns.Kontakty.GetType().GetProperties())
                         {
-                            string katr = string.Format(" as [{0}]", item.Name);
-                            string kol = string.Format("[{0}]", item.GetValue(MappingColumns.Kontakty, null));
-                            if (!string.IsNullOrEmpty(kol.Replace("[", "").Replace("]", "")))
+                            string alias = string.Format(" as [{0}]", item.Name);
+                            string nazwaKolumny = string.Format("[{0}]", item.GetValue(MappingColumns.Kontakty, null));
+                            if (!string.IsNullOrEmpty(nazwaKolumny.Replace("[", "").Replace("]", "")))
                             {
-                                sSQL += (iSql == 0) ? kol + katr : " , " + kol + katr;
+                                sSQL += (iSql == 0) ? nazwaKolumny + alias : " , " + nazwaKolumny + alias;
                                 iSql += 1;
                             }
                         }
@@ -563,17 +561,17 @@ namespace i_ImpKlExlNexo.ViewModel
                 {
                     for (int i = 0; i < PageSelectPropertyOsoba_ViewModel.SlownikPW.Count; i++)
                     {
-                        string key = PageSelectPropertyOsoba_ViewModel.SlownikPW.Keys.Select(x => x.ToString()).ToList()[i];
+                        string key = PageSelectPropertyOsoba_ViewModel.SlownikPW.Keys.ToList()[i];
                         foreach (var item in PageSelectPropertyOsoba_ViewModel.SlownikPW[key].GetType().GetProperties())
                         {
                             // Dictionary entries are aliased with their key as a prefix. For
                             // example, key "K1" with property Nazwa gives "[col] as [K1_Nazwa]".
                             // This keeps the same property apart across entries.
-                            string katr = string.Format(" as [{0}_{1}]", key, item.Name);
-                            string kol = string.Format("[{0}]", item.GetValue(PageSelectPropertyOsoba_ViewModel.SlownikPW[key], null));
-                            if (!string.IsNullOrEmpty(kol.Replace("[", "").Replace("]", "")))
+                            string alias = string.Format(" as [{0}_{1}]", key, item.Name);
+                            string nazwaKolumny = string.Format("[{0}]", item.GetValue(PageSelectPropertyOsoba_ViewModel.SlownikPW[key], null));
+                            if (!string.IsNullOrEmpty(nazwaKolumny.Replace("[", "").Replace("]", "")))
                             {
-                                sSQL += (iSql == 0) ? kol + katr : " , " + kol + katr;
+                                sSQL += (iSql == 0) ? nazwaKolumny + alias : " , " + nazwaKolumny + alias;
                                 iSql += 1;
                             }
                         }
@@ -644,7 +642,7 @@ namespace i_ImpKlExlNexo.ViewModel
                 logi = new List<string>();
                 BinClass obj = new BinClass();
                 DataTable dt = TablicaDanych;
-                List<string> lContext = obj.DajWartosciObiektuJakoListaString(MappingColumns);
+                obj.DajWartosciObiektuJakoListaString(MappingColumns);
 
                 ValueProgressBar = 0;
                 Visibility2 = Visibility.Visible;
@@ -680,7 +678,7 @@ namespace i_ImpKlExlNexo.ViewModel
                     }
                     catch (Exception ex)
                     {
-                        MessageBoxResult dr = MessageBox.Show("Bład podczas wczytywania danych\n\n" + ex.Message + "\n\nCzy zatrzymać wczytywanie?", "Błąd", MessageBoxButton.YesNo, MessageBoxImage.Hand);
+                        MessageBoxResult dr = MessageBox.Show("Bład podczas wczytywania danych\n\n" + ex.Message + "\n\nCzy zatrzymać wczytywanie?", "Błąd", MessageBoxButton.YesNo, MessageBoxImage.Error);
                         // A failed row still advances the bar, so the value reaches the maximum
                         // even when some rows fail.
                         ValueProgressBar++;
@@ -691,10 +689,6 @@ namespace i_ImpKlExlNexo.ViewModel
                             ValueProgressBar = 0;
                             break;
                         }
-                        else
-                        {
-                            continue;
-                        }
                     }
                 }
                 // The summary uses the counters kept by OperacjeNexoOsoba, not the number of loop
@@ -703,7 +697,7 @@ namespace i_ImpKlExlNexo.ViewModel
             }
             catch (Exception ex)
             {
-                MessageBox.Show("Błąd przy zapisywaniu danych do nexo" + "\n" + ex.Message, @"Bład ");
+                MessageBox.Show("Błąd przy zapisywaniu danych do nexo\n" + ex.Message, "Bład ");
             }
             TrwaWczytywanie = false;
         }
