@@ -25,8 +25,8 @@ namespace i_ImpKlExlNexo.ViewModel
         {
             Close = close;
 
-            Wybierz = new RelayCommand(new Action<object>(Wybierz_Click));
-            Usun = new RelayCommand(new Action<object>(Usun_Click));
+            Wybierz = new RelayCommand(Wybierz_Click);
+            Usun = new RelayCommand(Usun_Click);
 
             ZasilListe();
         }
@@ -183,7 +183,7 @@ namespace i_ImpKlExlNexo.ViewModel
                                     // Stored names carry a "klient_" or "osoba_" prefix. Replace
                                     // removes every occurrence of "klient_", not only the leading
                                     // one, so "klient_Import" becomes "Import".
-                                    temp = temp.Replace(string.Format("{0}_", "klient"), "");
+                                    temp = temp.Replace("klient_", "");
 
                                     // A stored name of exactly "klient_" becomes empty here and is
                                     // skipped.

@@ -25,8 +25,8 @@ namespace i_ImpKlExlNexo.ViewModel
         {
             Close = close;
 
-            Wybierz = new RelayCommand(new Action<object>(Wybierz_Click));
-            Usun = new RelayCommand(new Action<object>(Usun_Click));
+            Wybierz = new RelayCommand(Wybierz_Click);
+            Usun = new RelayCommand(Usun_Click);
 
             ZasilListe();
         }
@@ -183,7 +183,7 @@ namespace i_ImpKlExlNexo.ViewModel
                                     // Stored names carry an "osoba_" or "klient_" prefix. Replace
                                     // removes every occurrence of "osoba_", not only the leading
                                     // one, so "osoba_Import" becomes "Import".
-                                    temp = temp.Replace(string.Format("{0}_", "osoba"), "");
+                                    temp = temp.Replace("osoba_", "");
 
                                     // A stored name of exactly "osoba_" becomes empty here and is
                                     // skipped.

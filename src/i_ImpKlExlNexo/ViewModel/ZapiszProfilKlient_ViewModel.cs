@@ -92,15 +92,12 @@ namespace i_ImpKlExlNexo.ViewModel
             try
             {
                 Models.ProfilClassKlient zapis = new Models.ProfilClassKlient();
-                zapis.UstawieniaMapowania = new Models.PropertyClassKlient();
                 zapis.UstawieniaMapowania = Mapping;
 
-                zapis.Parametry = new Models.ParametryClassKlient();
                 // Parameters and SlownikPW come from static members, so the profile holds whatever
                 // the mapping screens last left there.
                 zapis.Parametry = Views.PropertyMappingKlient.Parametry;
 
-                zapis.SlownikPW = new Dictionary<string, Models.PWObjectKlient>();
                 zapis.SlownikPW = ViewModel.PageSelectPropertyKlient_ViewModel.SlownikPW;
 
                 // Serialized once so the new-save and overwrite paths store identical content.
@@ -117,7 +114,7 @@ namespace i_ImpKlExlNexo.ViewModel
                 // match is case-sensitive.
                 if (!string.IsNullOrEmpty(NazwaProfila) && string.IsNullOrEmpty(ListaProfil.Where(x => x == NazwaProfila).FirstOrDefault()))
                 {
-                    if (!ZapiszProfilDB(nazwa_profil: NazwaProfila, json_profilu: json, typ: "klient_"))
+                    if (!ZapiszProfilDB(nazwa_profil: NazwaProfila, json_profilu: json))
                     {
                         MessageBox.Show("Nie udało się zapisać profilu", "Błąd");
                         return;
@@ -146,7 +143,7 @@ namespace i_ImpKlExlNexo.ViewModel
                         bool nadpisano;
                         using (TransactionScope transakcja = new TransactionScope())
                         {
-                            nadpisano = UsunProfilDB(typ: "klient_") && ZapiszProfilDB(nazwa_profil: NazwaProfila, json_profilu: json, typ: "klient_");
+                            nadpisano = UsunProfilDB() && ZapiszProfilDB(nazwa_profil: NazwaProfila, json_profilu: json);
                             if (nadpisano) transakcja.Complete();
                         }
                         if (nadpisano)
@@ -171,7 +168,7 @@ namespace i_ImpKlExlNexo.ViewModel
         /// ExecuteNonQuery did not throw, because the affected row count is not checked. It returns
         /// false on any exception, including a user id that cannot be read.
         /// </summary>
-        private bool ZapiszProfilDB(string nazwa_profil, string json_profilu, string typ)
+        private bool ZapiszProfilDB(string nazwa_profil, string json_profilu)
         {
             bool zap = false;
             try
@@ -236,7 +233,7 @@ namespace i_ImpKlExlNexo.ViewModel
         /// Removes the current user's row named sTyp + "_" + NazwaProfila. It returns true whenever
         /// no exception was thrown, whether or not a row was affected.
         /// </summary>
-        private bool UsunProfilDB(string typ)
+        private bool UsunProfilDB()
         {
             bool zap = false;
             try
@@ -320,7 +317,7 @@ namespace i_ImpKlExlNexo.ViewModel
                             ListaProfil = new List<string>();
                             if (dr.HasRows)
                             {
-                                List<string> ll = new List<string>();
+                                List<string> lista = new List<string>();
                                 while (dr.Read())
                                 {
                                     string name = dr["Nazwa"].ToString();
@@ -333,10 +330,10 @@ namespace i_ImpKlExlNexo.ViewModel
                                     // stripping are skipped as well.
                                     if (!string.IsNullOrEmpty(name) && !name.Contains("osoba_"))
                                     {
-                                        ll.Add(name);
+                                        lista.Add(name);
                                     }
                                 }
-                                ListaProfil = ll;
+                                ListaProfil = lista;
                             }
                             dr.Close();
                         }

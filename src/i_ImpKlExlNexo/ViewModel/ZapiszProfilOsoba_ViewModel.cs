@@ -94,15 +94,12 @@ namespace i_ImpKlExlNexo.ViewModel
             try
             {
                 ProfilClassOsoba zapis = new ProfilClassOsoba();
-                zapis.UstawieniaMapowania = new PropertyClassOsoba();
                 zapis.UstawieniaMapowania = Mapping;
 
-                zapis.Parametry = new ParametryClassOsoba();
                 // The parameters and SlownikPW are taken from static members, so the saved profile
                 // reflects the last state left there by the mapping screens.
                 zapis.Parametry = PropertyMappingOsoba.Parametry;
 
-                zapis.SlownikPW = new Dictionary<string, PWObjectOsoba>();
                 zapis.SlownikPW = PageSelectPropertyOsoba_ViewModel.SlownikPW;
 
                 // Serialized once, so both the new-save and overwrite paths store the same
@@ -148,7 +145,7 @@ namespace i_ImpKlExlNexo.ViewModel
                         bool nadpisano;
                         using (TransactionScope transakcja = new TransactionScope())
                         {
-                            nadpisano = UsunProfilDB(typ: "osoba_") && ZapiszProfilDB(nazwa_profil: NazwaProfila, json_profilu: json);
+                            nadpisano = UsunProfilDB() && ZapiszProfilDB(nazwa_profil: NazwaProfila, json_profilu: json);
                             if (nadpisano) transakcja.Complete();
                         }
                         if (nadpisano)
@@ -231,7 +228,7 @@ namespace i_ImpKlExlNexo.ViewModel
         /// Deletes the current user's row named sTyp + "_" + NazwaProfila. It reports success
         /// whenever nothing threw, even if no row matched.
         /// </summary>
-        private bool UsunProfilDB(string typ)
+        private bool UsunProfilDB()
         {
             bool zap = false;
             try
@@ -312,7 +309,7 @@ namespace i_ImpKlExlNexo.ViewModel
                             ListaProfil = new List<string>();
                             if (dr.HasRows)
                             {
-                                List<string> ll = new List<string>();
+                                List<string> lista = new List<string>();
                                 while (dr.Read())
                                 {
                                     string name = dr["Nazwa"].ToString();
@@ -325,10 +322,10 @@ namespace i_ImpKlExlNexo.ViewModel
                                     // skipped.
                                     if (!string.IsNullOrEmpty(name) && !name.Contains("klient_"))
                                     {
-                                        ll.Add(name);
+                                        lista.Add(name);
                                     }
                                 }
-                                ListaProfil = ll;
+                                ListaProfil = lista;
                             }
                             dr.Close();
                         }
