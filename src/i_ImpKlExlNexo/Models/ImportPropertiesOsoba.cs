@@ -340,12 +340,8 @@ namespace i_ImpKlExlNexo.Models
         {
             try
             {
-                    ListOfColumnsOsoba obj = new ListOfColumnsOsoba();
-                    if (obj != null)
-                    {
-                        return new TypeConverter.StandardValuesCollection(obj.Names);
-                    }
-                
+                ListOfColumnsOsoba obj = new ListOfColumnsOsoba();
+                return new TypeConverter.StandardValuesCollection(obj.Names);
             }
             catch { }
             // Reached only if reading the list throws. The base TypeConverter returns null here,
