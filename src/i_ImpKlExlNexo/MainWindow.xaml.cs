@@ -19,7 +19,7 @@ namespace i_ImpKlExlNexo
     public partial class MainWindow : RadWindow
     {
         MainWindow_ViewModel mw_VM;
-        Views.PageChooseFileExcel strona1;
+        Views.PageChooseFileExcel stronaWyboruPliku;
         public MainWindow()
         {
             // The theme is set before InitializeComponent so the Telerik controls built from XAML
@@ -29,8 +29,8 @@ namespace i_ImpKlExlNexo
 
             mw_VM = new ViewModel.MainWindow_ViewModel();
             this.DataContext = mw_VM;
-            strona1 = new Views.PageChooseFileExcel();
-            frame.Content = strona1;
+            stronaWyboruPliku = new Views.PageChooseFileExcel();
+            frame.Content = stronaWyboruPliku;
         }
         private void radWindow_Loaded(object sender, RoutedEventArgs e)
         {
